@@ -16,11 +16,17 @@ public class ScriptTests
         return output.ToString();
     }
 
-    static Color ScreenPixel()
+    /// <summary>Hands the effect a red frame over a black screen and checks that red reaches it.</summary>
+    static void AssertFrameReachesTheScreen(FilmEffect effect)
     {
+        var red = new Color(1, 0, 0, 1);
+        Program.Show(red);
+        var frame = Program.Frame();
+        Program.Show(Color.black);
+        Program.Send(effect, "OnRenderImage", frame, null);
         var texture = new Texture2D(1, 1);
         texture.ReadPixels(new Rect(0, 0, 1, 1), 0, 0);
-        return texture.GetPixels()[0];
+        Assert.Equal(red, texture.GetPixels()[0]);
     }
 
     [Fact]
@@ -73,30 +79,20 @@ public class ScriptTests
         effect.VignetteIntensity = 2;
         Program.Send(effect, "Start");
         Program.Send(effect, "Update");
-        var red = new Color(1, 0, 0, 1);
-        Program.Show(red);
-        var frame = Program.Frame();
-        Program.Show(Color.black);
-        Program.Send(effect, "OnRenderImage", frame, null);
+        AssertFrameReachesTheScreen(effect);
 
         var material = Program.Get<Material>(effect, "curMaterial");
         Assert.True(effect.enabled);
         Assert.Equal(1.5f, material.GetFloat("_VignetteAmount"));
         Assert.Equal(0.3f, material.GetFloat("_DirtAmount"));
         Assert.Equal(0, material.GetFloat("_ScanlinesAmount"));
-        Assert.Equal(red, ScreenPixel());
     }
 
     [Fact]
     public void FilmEffectWithoutAShaderCopiesTheFrameAndStartTurnsItOff()
     {
         var effect = new FilmEffect();
-        var red = new Color(1, 0, 0, 1);
-        Program.Show(red);
-        var frame = Program.Frame();
-        Program.Show(Color.black);
-        Program.Send(effect, "OnRenderImage", frame, null);
-        Assert.Equal(red, ScreenPixel());
+        AssertFrameReachesTheScreen(effect);
 
         Program.Send(effect, "Start");
         Assert.False(effect.enabled);
