@@ -52,4 +52,9 @@ public class ExamineCamera : MonoBehaviour
             mCachedIsBlack = averageColor == Color.black;
         }
     }
+
+    void OnDestroy()
+    {
+        DestroyImmediate(mTexture);
+    }
 }
